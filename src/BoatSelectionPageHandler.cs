@@ -47,8 +47,8 @@ public class BoatSelectionPageHandler : MonoBehaviour {
 		TotalCoins.text = PlayerPrefs.GetInt ("TotalCoins").ToString ();
 		CheckVideoCounter();
 		WatchVideoToUnlockShip ();
-		CallDebug();
 		countBoat = PlayerPrefs.GetInt("CarIndex");
+		CallDebug();
 		CameraLerp.Instance.At_FirstTruck (countBoat);
 		SetShipInfo ();
 	}

@@ -27,7 +27,8 @@ public class CameraLerp : MonoBehaviour {
 
 	void Start()
 	{
-		camPos = Boat_CamPos [0];
+		if (camPos == null)
+			camPos = Boat_CamPos [0];
 	}
 	void Update()
 	{

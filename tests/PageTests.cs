@@ -39,6 +39,7 @@ public class PageTests
 	{
 		Open("TotalCoins=750\nCarIndex=3\n");
 		Assert.Equal("750", page.TotalCoins.text);
+		Assert.Equal("2000", page.BuyCarTex.text);
 		Assert.Equal(new[] { 3 }, Shown());
 		Assert.True(CameraAt(3) && page.ShipSelectionPage.activeSelf);
 		Assert.False(page.StorePage.activeSelf || page.RatePopup.activeSelf);
