@@ -42,7 +42,7 @@ public class CameraLerp : MonoBehaviour {
 
 	void HandCamera()
 	{
-		transform.position = Vector3.Lerp (transform.position, new Vector3 (camPos.transform.position.x, camPos.transform.position.y, camPos.transform.position.z), Time.deltaTime * 5);
+		transform.position = Vector3.Lerp (transform.position, camPos.transform.position, Time.deltaTime * 5);
 		transform.rotation = Quaternion.Lerp (transform.rotation, camPos.transform.rotation, Time.deltaTime * 2);
 	}
 }
