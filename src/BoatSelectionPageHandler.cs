@@ -138,11 +138,11 @@ public class BoatSelectionPageHandler : MonoBehaviour {
 	public void BuyCarByCoins()
 	{
 		AudioManager.Instance.PlaySound ("Button_Click");
-		int TotalCoins = PlayerPrefs.GetInt ("TotalCoins");
-		if (TotalCoins >= CarPrice[countBoat]){
+		int coins = PlayerPrefs.GetInt ("TotalCoins");
+		if (coins >= CarPrice[countBoat]){
 			// Buy 
-			TotalCoins = TotalCoins - CarPrice[countBoat];
-			PlayerPrefs.SetInt("TotalCoins", TotalCoins);
+			coins = coins - CarPrice[countBoat];
+			PlayerPrefs.SetInt("TotalCoins", coins);
 			PlayerPrefs.SetInt ("Car" + countBoat, 0);
 			CallDebug ();
 		} else {
