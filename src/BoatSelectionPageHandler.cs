@@ -88,8 +88,8 @@ public class BoatSelectionPageHandler : MonoBehaviour {
 		else {
 			UnlockAllTractor.SetActive (false);
 		}
-		int val1 = PlayerPrefs.GetInt ("Car" + countBoat);
-		if (val1 > 1) {
+		int videos = PlayerPrefs.GetInt ("Car" + countBoat);
+		if (videos > 1) {
 			TEXT_WATCHUNLOCK.text = "WATCH " + PlayerPrefs.GetInt ("Car" + countBoat).ToString () + " VIDEOS TO UNLOCK ";
 		} else {
 			TEXT_WATCHUNLOCK.text = "WATCH " + PlayerPrefs.GetInt ("Car" + countBoat).ToString () + " VIDEO TO UNLOCK";
